@@ -1,9 +1,64 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace Card_DRARAVAN
 {
     public partial class LTDMC
     {
+        //控制卡驱动LTDMC的函数声明
+        [DllImport("LTDMC")] public static extern short dmc_board_init();
+        [DllImport("LTDMC")] public static extern short dmc_board_close();
+        [DllImport("LTDMC")] public static extern short dmc_soft_reset(UInt16 card);
+        [DllImport("LTDMC")] public static extern short dmc_emg_stop(UInt16 card);
+        [DllImport("LTDMC")] public static extern UInt32 dmc_read_inport(UInt16 card, UInt16 port);
+        [DllImport("LTDMC")] public static extern UInt32 dmc_read_outport(UInt16 card, UInt16 port);
+        [DllImport("LTDMC")] public static extern short dmc_write_outbit(UInt16 card, UInt16 bit, UInt16 level);
+        [DllImport("LTDMC")] public static extern short dmc_reverse_outbit(UInt16 card, UInt16 bit, double time);
+        [DllImport("LTDMC")] public static extern short dmc_set_extra_encoder_mode(UInt16 card, UInt16 channel, UInt16 mode, UInt16 multiple);
+        [DllImport("LTDMC")] public static extern short dmc_set_extra_encoder(UInt16 card, UInt16 channel, Int32 count);
+        [DllImport("LTDMC")] public static extern short nmc_get_total_axes(UInt16 card, ref UInt32 axes);
+        [DllImport("LTDMC")] public static extern short nmc_get_total_ionum(UInt16 card, ref UInt16 inputs, ref UInt16 outputs);
+        [DllImport("LTDMC")] public static extern short nmc_get_errcode(UInt16 card, UInt16 channel, ref UInt16 error);
+        [DllImport("LTDMC")] public static extern short nmc_clear_errcode(UInt16 card, UInt16 channel);
+        [DllImport("LTDMC")] public static extern short nmc_get_axis_errcode(UInt16 card, UInt16 axis, ref UInt16 error);
+        [DllImport("LTDMC")] public static extern short nmc_clear_axis_errcode(UInt16 card, UInt16 axis);
+        [DllImport("LTDMC")] public static extern short nmc_get_axis_state_machine(UInt16 card, UInt16 axis, ref UInt16 state);
+        [DllImport("LTDMC")] public static extern short nmc_set_axis_enable(UInt16 card, UInt16 axis);
+        [DllImport("LTDMC")] public static extern short nmc_set_axis_disable(UInt16 card, UInt16 axis);
+        [DllImport("LTDMC")] public static extern short nmc_set_offset_pos(UInt16 card, UInt16 axis, double offset);
+        [DllImport("LTDMC")] public static extern short nmc_set_home_profile(UInt16 card, UInt16 axis, UInt16 mode, double lowSpeed, double highSpeed, double accTime, double decTime, double offset);
+        [DllImport("LTDMC")] public static extern short nmc_home_move(UInt16 card, UInt16 axis);
+        [DllImport("LTDMC")] public static extern short nmc_torque_move(UInt16 card, UInt16 axis, Int32 torque, UInt16 limitOn, double limitSpeed, UInt16 mode);
+        [DllImport("LTDMC")] public static extern short nmc_change_torque(UInt16 card, UInt16 axis, Int32 torque);
+        [DllImport("LTDMC")] public static extern short dmc_set_equiv(UInt16 card, UInt16 axis, double equiv);
+        [DllImport("LTDMC")] public static extern short dmc_set_s_profile(UInt16 card, UInt16 axis, UInt16 mode, double sTime);
+        [DllImport("LTDMC")] public static extern short dmc_set_dec_stop_time(UInt16 card, UInt16 axis, double time);
+        [DllImport("LTDMC")] public static extern short dmc_set_emg_mode(UInt16 card, UInt16 axis, UInt16 enable, UInt16 logic);
+        [DllImport("LTDMC")] public static extern short dmc_set_axis_io_map(UInt16 card, UInt16 axis, UInt16 signal, UInt16 ioType, UInt16 ioIndex, double filter);
+        [DllImport("LTDMC")] public static extern short dmc_set_softlimit(UInt16 card, UInt16 axis, UInt16 enable, UInt16 source, UInt16 action, Int32 negLimit, Int32 posLimit);
+        [DllImport("LTDMC")] public static extern short dmc_set_profile_unit(UInt16 card, UInt16 axis, double startSpeed, double maxSpeed, double accTime, double decTime, double stopSpeed);
+        [DllImport("LTDMC")] public static extern short dmc_set_position_unit(UInt16 card, UInt16 axis, double position);
+        [DllImport("LTDMC")] public static extern short dmc_get_position_unit(UInt16 card, UInt16 axis, ref double position);
+        [DllImport("LTDMC")] public static extern short dmc_set_encoder_unit(UInt16 card, UInt16 axis, double position);
+        [DllImport("LTDMC")] public static extern short dmc_get_encoder_unit(UInt16 card, UInt16 axis, ref double position);
+        [DllImport("LTDMC")] public static extern short dmc_read_current_speed_unit(UInt16 card, UInt16 axis, ref double speed);
+        [DllImport("LTDMC")] public static extern UInt32 dmc_axis_io_status(UInt16 card, UInt16 axis);
+        [DllImport("LTDMC")] public static extern short dmc_check_done(UInt16 card, UInt16 axis);
+        [DllImport("LTDMC")] public static extern short dmc_pmove_unit(UInt16 card, UInt16 axis, double dist, UInt16 mode);
+        [DllImport("LTDMC")] public static extern short dmc_vmove(UInt16 card, UInt16 axis, UInt16 dir);
+        [DllImport("LTDMC")] public static extern short dmc_stop(UInt16 card, UInt16 axis, UInt16 mode);
+        [DllImport("LTDMC")] public static extern short dmc_change_speed_unit(UInt16 card, UInt16 axis, double speed, double time);
+        [DllImport("LTDMC")] public static extern short dmc_update_target_position_unit(UInt16 card, UInt16 axis, double position);
+        [DllImport("LTDMC")] public static extern short dmc_get_home_result(UInt16 card, UInt16 axis, ref UInt16 result);
+        [DllImport("LTDMC")] public static extern short dmc_set_factor_error(UInt16 card, UInt16 axis, double factor, Int32 pulses);
+        [DllImport("LTDMC")] public static extern short dmc_check_success_encoder(UInt16 card, UInt16 axis);
+        [DllImport("LTDMC")] public static extern short dmc_compare_set_config(UInt16 card, UInt16 axis, UInt16 enable, UInt16 source);
+        [DllImport("LTDMC")] public static extern short dmc_compare_clear_points(UInt16 card, UInt16 axis);
+        [DllImport("LTDMC")] public static extern short dmc_compare_add_point_cycle(UInt16 card, UInt16 axis, Int32 position, UInt16 dir, UInt16 bit, UInt32 cycle, UInt16 level);
+        [DllImport("LTDMC")] public static extern short dmc_hcmp_set_mode(UInt16 card, UInt16 unit, UInt16 mode);
+        [DllImport("LTDMC")] public static extern short dmc_hcmp_set_config(UInt16 card, UInt16 unit, UInt16 channel, UInt16 source, UInt16 logic, Int32 time);
+        [DllImport("LTDMC")] public static extern short dmc_hcmp_add_point(UInt16 card, UInt16 unit, Int32 position);
+        [DllImport("LTDMC")] public static extern short dmc_hcmp_clear_points(UInt16 card, UInt16 unit);
     }
 
     public class MyAxis
