@@ -828,9 +828,10 @@ namespace Card_DRARAVAN
             if(!IsRunning())
             {
                 // A torque move is tagged 1000 like a jog, so GetAxisState reports 1001 after it
-                // ends.
-                PosState = 1000;
+                // ends. The tag follows the command, so the polling task never sees 1000 on a
+                // stopped axis while the move is being started.
                 LTDMC.nmc_torque_move(mCardID, mAxisNo, torque,0, 0,(UInt16)mode);
+                PosState = 1000;
             }
         }
 

@@ -167,7 +167,7 @@ namespace Card_DRARAVAN {
                         }
                         System.Threading.Thread.Sleep(100);
                     }
-                    PublicUser.LogHelper.WriteLog("停止读取卡状态");
+                    PublicUser.LogHelper.WriteLog("停止读取轴状态");
                 });
                 PublicUser.LogHelper.WriteLog("控制卡初始化成功：" + res.ToString());
                 return true;
