@@ -8,6 +8,7 @@ public class CardStartTests {
         Assert.True(card.CardInit(0));
         Assert.NotNull(card.mAxis[31]);
         Assert.Equal(40, card.mTotalInNo);
+        Assert.Equal(40, card.mTotalOutNo);
         Assert.NotNull(card.InbitValue[39]);
         Assert.NotNull(card.OutbitValue[39]);
         // 配置文件中的参数读入轴0，高速比较取轴17的脉冲当量
