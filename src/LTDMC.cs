@@ -296,7 +296,7 @@ namespace Card_DRARAVAN
             LTDMC.dmc_set_axis_io_map(mCardID, mAxisNo, 3, 6, this.mEstopPort, 0);
 
             //6)设定软限位
-            LTDMC.dmc_set_softlimit(mCardID, mAxisNo, 1, 0, 0, (int)(mNegLimit * 1), (int)(mPosLimit * 1));
+            LTDMC.dmc_set_softlimit(mCardID, mAxisNo, 1, 0, 0, (int)(mNegLimit * mPluseEquiv), (int)(mPosLimit * mPluseEquiv));
         }
 
         /// <summary>
@@ -318,9 +318,9 @@ namespace Card_DRARAVAN
         {
             mNegLimit = nl;
             mPosLimit = pl;
-            // The limits are truncated to whole numbers before being sent to the card. Example:
-            // -10.7 becomes -10. The argument 1 enables the soft limit.
-            LTDMC.dmc_set_softlimit(mCardID, mAxisNo, 1, 0, 0, (int)(mNegLimit * 1), (int)(mPosLimit * 1));
+            // The limits in mm are turned into pulses by multiplying by mPluseEquiv and truncating.
+            // Example: -10.7 times 100 gives -1070. The argument 1 enables the soft limit.
+            LTDMC.dmc_set_softlimit(mCardID, mAxisNo, 1, 0, 0, (int)(mNegLimit * mPluseEquiv), (int)(mPosLimit * mPluseEquiv));
         }
 
         /// <summary>
@@ -642,14 +642,15 @@ namespace Card_DRARAVAN
         /// 检查移动是否成功
         /// </summary>
         /// <param name="pos"></param>
-        public bool CheckPosDone(UInt16 pos)
+        /// <param name="start">相对运动的起始位置</param>
+        public bool CheckPosDone(UInt16 pos, double start = 0)
         {
             if (CheckMoveDone())
             {
                 // 细节坐标
                 LTDMC.dmc_get_position_unit(mCardID, mAxisNo, ref PlusePosition);
                 // 判断细节坐标
-                if (Math.Abs(PlusePosition - mRunPosition[pos]) * mPluseEquiv <= mWuchaPluse * mWuchaXishu)
+                if (Math.Abs(PlusePosition - start - mRunPosition[pos]) * mPluseEquiv <= mWuchaPluse * mWuchaXishu)
                 {
                     // On success PosState holds the stored-position index (0..99). These values
                     // sit below the codes 1000, 1001 and 1002 used for other states.
@@ -675,12 +676,14 @@ namespace Card_DRARAVAN
         {
             if (pos >= 100)
                 return false;
-            // The stored value is used as a relative distance. CheckPosDone, however, compares the
-            // final command position with that same value as if it were absolute.
+            // The stored value is used as a relative distance, so CheckPosDone compares the final
+            // command position with the start position plus that value.
+            double start = 0;
+            LTDMC.dmc_get_position_unit(mCardID, mAxisNo, ref start);
             RelMove(mRunPosition[pos]);
             if (check)
             {
-                return CheckPosDone(pos);
+                return CheckPosDone(pos, start);
             }
             return false;
         }

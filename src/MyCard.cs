@@ -143,9 +143,10 @@ namespace Card_DRARAVAN {
                 for (ushort i = 0; i < 6; i++) {
                     mCompare[i] = new HighCompare(mCardID, i);
                     mCompare[i].mChannel = 0;
-                    // Every compare channel takes its scale from axis 17, so there must be at
-                    // least 18 axes or this throws.
-                    mCompare[i].mEncoderEquiv = mAxis[17].mPluseEquiv;
+                    // Every compare channel takes its scale from axis 17; a card with fewer than
+                    // 18 axes keeps the default scale of 1.
+                    if (mTotalAxisNo > 17)
+                        mCompare[i].mEncoderEquiv = mAxis[17].mPluseEquiv;
                 }
                 // IO and bus error polling runs about every 1 ms until mCardState turns false;
                 // CardClose relies on this flag to end the loop.

@@ -1,6 +1,7 @@
 /* Stand-in for the motion-control card and its driver LTDMC, so the library runs without the
  * hardware. It simulates one card in plain static variables: outputs wired to inputs bit for bit,
- * axes that reach their targets at once, jog and torque moves that run until stopped. Every call
+ * axes that reach their targets at once (or stop at an enabled soft limit, counted in pulses), jog
+ * and torque moves that run until stopped. Every call
  * that has no effect here is accepted and returns 0. Built into libLTDMC.so by LTDMC.targets. */
 #include <pthread.h>
 #include <string.h>
@@ -16,12 +17,22 @@ static double max_speed[AXES];            /* of the last profile */
 static int running[AXES];
 static int enabled[AXES];
 static unsigned short home_result[AXES];
+static unsigned int total_axes = AXES;
+static double equiv[AXES];                /* pulses per user unit */
+static int soft_on[AXES], soft_neg[AXES], soft_pos[AXES]; /* soft limits in pulses */
 static pthread_mutex_t io_lock = PTHREAD_MUTEX_INITIALIZER;
 
 static double now(void) {
     struct timespec t;
     clock_gettime(CLOCK_MONOTONIC, &t);
     return t.tv_sec + t.tv_nsec / 1e9;
+}
+
+/* a target past an enabled soft limit stops at that limit */
+static double in_soft_limits(unsigned short axis, double target) {
+    if (soft_on[axis] && target * equiv[axis] > soft_pos[axis]) return soft_pos[axis] / equiv[axis];
+    if (soft_on[axis] && target * equiv[axis] < soft_neg[axis]) return soft_neg[axis] / equiv[axis];
+    return target;
 }
 
 static void stop_all(void) {
@@ -37,6 +48,7 @@ short dmc_board_init(void) {
     memset(max_speed, 0, sizeof max_speed);
     memset(enabled, 0, sizeof enabled);
     memset(home_result, 0, sizeof home_result);
+    memset(soft_on, 0, sizeof soft_on);
     stop_all();
     return 1;
 }
@@ -82,7 +94,9 @@ short dmc_set_extra_encoder_mode(unsigned short card, unsigned short channel, un
 short dmc_set_extra_encoder(unsigned short card, unsigned short channel, int count) { return 0; }
 
 /* bus */
-short nmc_get_total_axes(unsigned short card, unsigned int *axes) { *axes = AXES; return 0; }
+short nmc_get_total_axes(unsigned short card, unsigned int *axes) { *axes = total_axes; return 0; }
+/* not a driver call: lets a test stand in a card with fewer axes */
+void stub_set_total_axes(unsigned int axes) { total_axes = axes; }
 short nmc_get_total_ionum(unsigned short card, unsigned short *inputs, unsigned short *outputs) {
     *inputs = 32;
     *outputs = 32;
@@ -104,12 +118,17 @@ unsigned int dmc_axis_io_status(unsigned short card, unsigned short axis) { retu
 
 /* axis settings */
 short nmc_set_offset_pos(unsigned short card, unsigned short axis, double offset) { return 0; }
-short dmc_set_equiv(unsigned short card, unsigned short axis, double equiv) { return 0; }
+short dmc_set_equiv(unsigned short card, unsigned short axis, double pulses) { equiv[axis] = pulses; return 0; }
 short dmc_set_s_profile(unsigned short card, unsigned short axis, unsigned short mode, double s_time) { return 0; }
 short dmc_set_dec_stop_time(unsigned short card, unsigned short axis, double time) { return 0; }
 short dmc_set_emg_mode(unsigned short card, unsigned short axis, unsigned short enable, unsigned short logic) { return 0; }
 short dmc_set_axis_io_map(unsigned short card, unsigned short axis, unsigned short signal, unsigned short io_type, unsigned short io_index, double filter) { return 0; }
-short dmc_set_softlimit(unsigned short card, unsigned short axis, unsigned short enable, unsigned short source, unsigned short action, int neg_limit, int pos_limit) { return 0; }
+short dmc_set_softlimit(unsigned short card, unsigned short axis, unsigned short enable, unsigned short source, unsigned short action, int neg_limit, int pos_limit) {
+    soft_on[axis] = enable;
+    soft_neg[axis] = neg_limit;
+    soft_pos[axis] = pos_limit;
+    return 0;
+}
 short dmc_set_factor_error(unsigned short card, unsigned short axis, double factor, int pulses) { return 0; }
 short dmc_set_profile_unit(unsigned short card, unsigned short axis, double start_speed, double speed, double acc_time, double dec_time, double stop_speed) {
     max_speed[axis] = speed;
@@ -128,10 +147,10 @@ short dmc_read_current_speed_unit(unsigned short card, unsigned short axis, doub
 short dmc_check_done(unsigned short card, unsigned short axis) { return running[axis] ? 0 : 1; }
 short dmc_check_success_encoder(unsigned short card, unsigned short axis) { return running[axis] ? 0 : 1; }
 short dmc_pmove_unit(unsigned short card, unsigned short axis, double dist, unsigned short mode) {
-    position[axis] = mode ? dist : position[axis] + dist; /* 0 relative, 1 absolute */
+    position[axis] = in_soft_limits(axis, mode ? dist : position[axis] + dist); /* 0 relative, 1 absolute */
     return 0;
 }
-short dmc_update_target_position_unit(unsigned short card, unsigned short axis, double pos) { position[axis] = pos; return 0; }
+short dmc_update_target_position_unit(unsigned short card, unsigned short axis, double pos) { position[axis] = in_soft_limits(axis, pos); return 0; }
 short dmc_vmove(unsigned short card, unsigned short axis, unsigned short dir) { running[axis] = 1; return 0; }
 short dmc_stop(unsigned short card, unsigned short axis, unsigned short mode) { running[axis] = 0; return 0; }
 short dmc_change_speed_unit(unsigned short card, unsigned short axis, double speed, double time) { max_speed[axis] = speed; return 0; }

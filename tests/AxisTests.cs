@@ -39,6 +39,9 @@ public class AxisTests : CardTest {
         axis.RelMove(10.0);
         axis.GetAxisState();
         Assert.Equal(260.5, axis.PlusePosition);
+        // 存储位置1作为相对距离，从当前位置起检查
+        Assert.True(axis.RelMove((ushort)1));
+        Assert.Equal(360.5, axis.PlusePosition);
         axis.ClearPosition();
         axis.GetAxisState();
         Assert.Equal(0, axis.PlusePosition);
@@ -54,6 +57,10 @@ public class AxisTests : CardTest {
         axis.AxisStop();
         axis.GetAxisState();
         Assert.Equal(0, axis.PlusePosition);
+        // 软限位乘脉冲当量写入卡，限位内的位置不被卡挡住
+        axis.AbsMove(20);
+        axis.GetAxisState();
+        Assert.Equal(20, axis.PlusePosition);
     }
 
     [Fact]

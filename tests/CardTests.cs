@@ -1,7 +1,10 @@
+using System.Runtime.InteropServices;
 using Card_DRARAVAN;
 using Xunit;
 
 public class CardStartTests {
+    [DllImport("LTDMC")] static extern void stub_set_total_axes(uint axes);
+
     [Fact]
     public void CardInitBuildsAxesAndBitsAndCardCloseEndsPolling() {
         MyCard card = new MyCard();
@@ -22,6 +25,21 @@ public class CardStartTests {
         // 轮询已停止，输出变化不再读入
         card.OutbitValue[0].SetBit();
         Assert.False(card.OutbitValue[0].WaitOutbit(0.1));
+    }
+
+    [Fact]
+    public void CardInitOfEightAxisCardStartsPolling() {
+        stub_set_total_axes(8);
+        MyCard card = new MyCard();
+        try {
+            Assert.True(card.CardInit(0));
+            Assert.Equal(1, card.mCompare[5].mEncoderEquiv);
+            card.OutbitValue[0].SetBit();
+            Assert.True(card.OutbitValue[0].WaitOutbit(1));
+        } finally {
+            stub_set_total_axes(32);
+            card.CardClose();
+        }
     }
 
     [Fact]
