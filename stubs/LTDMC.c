@@ -1,8 +1,8 @@
 /* Stand-in for the motion-control card and its driver LTDMC, so the library runs without the
  * hardware. It simulates one card in plain static variables: outputs wired to inputs bit for bit,
  * axes that reach their targets at once (or stop at an enabled soft limit, counted in pulses), jog
- * and torque moves that run until stopped. Every call
- * that has no effect here is accepted and returns 0. Built into libLTDMC.so by LTDMC.targets. */
+ * and torque moves that run until stopped. Every call that has no effect here is accepted and
+ * returns 0. Built into libLTDMC.so by LTDMC.targets. */
 #include <pthread.h>
 #include <string.h>
 #include <time.h>
