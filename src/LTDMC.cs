@@ -270,7 +270,7 @@ namespace Card_DRARAVAN
         private AxisStateMachine GetAxisStateMachine()
         {
             UInt16 state = 0;
-            short result = LTDMC.nmc_get_axis_state_machine(mCardID, mAxisNo, ref state);
+            LTDMC.nmc_get_axis_state_machine(mCardID, mAxisNo, ref state);
             // The return code is ignored. If the call fails, state stays 0 and reads as 未启动状态.
             return (AxisStateMachine)state;
         }
@@ -521,7 +521,7 @@ namespace Card_DRARAVAN
             short rtn = LTDMC.nmc_set_axis_disable(mCardID, mAxisNo);
             // Success means only that the card call returned 0. The state machine is not checked
             // afterwards.
-            return rtn == (short)0;
+            return rtn == 0;
         }
 
         /// <summary>
@@ -554,7 +554,6 @@ namespace Card_DRARAVAN
         /// </summary>
         public bool CheckHomeDone()
         {
-            PublicUser.MyTime starttime = new PublicUser.MyTime();
             // The motion wait uses mHomeTimeOut in seconds. With the default of 60, that is 60000
             // ms before homing counts as failed.
             if (WaitAxisStop(mHomeTimeOut))
@@ -563,12 +562,12 @@ namespace Card_DRARAVAN
                 UInt16 value = 0;
                 // After the axis stops, the home result is polled every 10 ms for up to 3 s. It
                 // must read exactly 1 to count as homed.
-                PublicUser.MyTime starttime1 = new PublicUser.MyTime();
+                PublicUser.MyTime starttime = new PublicUser.MyTime();
                 while (value != 1)
                 {
                     LTDMC.dmc_get_home_result(mCardID, mAxisNo, ref value);
                     System.Threading.Thread.Sleep(10);
-                    if (starttime1.IsTimeOut(3000))
+                    if (starttime.IsTimeOut(3000))
                         break;
                 }
 

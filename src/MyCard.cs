@@ -81,12 +81,12 @@ namespace Card_DRARAVAN {
         }
 
         private ushort GetBusErrorCode() {
-            short res = LTDMC.nmc_get_errcode(mCardID, 2, ref mBusError);
+            LTDMC.nmc_get_errcode(mCardID, 2, ref mBusError);
             return mBusError;
         }
 
         public void ClearBusErrorCode() {
-            short res = LTDMC.nmc_clear_errcode(mCardID, 2);
+            LTDMC.nmc_clear_errcode(mCardID, 2);
         }
 
         /// <summary>
@@ -129,7 +129,6 @@ namespace Card_DRARAVAN {
                 // it must stay within 10, the size of InPutValue.
                 mInPortNo = (ushort)Math.DivRem(mTotalInNo, 32, out rem);
                 if (rem != 0) { mInPortNo++; }
-                rem = 0;
                 mOutPortNo = (ushort)Math.DivRem(mTotalOutNo, 32, out rem);
                 if (rem != 0) { mOutPortNo++; }
                 for (int i = 0; i < mInPortNo; i++) {
