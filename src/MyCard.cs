@@ -28,21 +28,21 @@ namespace Card_DRARAVAN {
         /// 读卡
         /// </summary>
         private UInt32 GetInput(ushort port) {
-            UInt32 temp = LTDMC.dmc_read_inport(mCardID, port);
+            UInt32 portValue = LTDMC.dmc_read_inport(mCardID, port);
 
             // The card reports inputs inverted, so the raw word is complemented and a set bit
             // means the input is active in InbitValue.
-            InPutValue[port] = ~temp;
-            // temp2 is first the bit count up to the end of this port, then how many bits of this
-            // port really exist. Example: with mTotalInNo 40, port 1 gives 64 > 40, so 40 - 64 +
-            // 32 = 8 bits are read.
-            ushort temp2 = (ushort)((port + 1) * 32);
-            if (!(temp2 > mTotalInNo)) {
-                temp2 = 32;
+            InPutValue[port] = ~portValue;
+            // bitCount is first the bit count up to the end of this port, then how many bits of
+            // this port really exist. Example: with mTotalInNo 40, port 1 gives 64 > 40, so 40 -
+            // 64 + 32 = 8 bits are read.
+            ushort bitCount = (ushort)((port + 1) * 32);
+            if (!(bitCount > mTotalInNo)) {
+                bitCount = 32;
             } else {
-                temp2 = (ushort)(mTotalInNo - temp2 + 32);
+                bitCount = (ushort)(mTotalInNo - bitCount + 32);
             }
-            for (ushort i = 0; i < temp2; i++) {
+            for (ushort i = 0; i < bitCount; i++) {
                 InbitValue[i + port * 32].value = PublicUser.BitOperation.GetBitValue(InPutValue[port], i);
             }
             return InPutValue[port];
@@ -51,20 +51,20 @@ namespace Card_DRARAVAN {
         /// 读卡IO输出
         /// </summary>
         private UInt32 GetOutput(ushort port) {
-            UInt32 temp = LTDMC.dmc_read_outport(mCardID, port);
+            UInt32 portValue = LTDMC.dmc_read_outport(mCardID, port);
 
             // Outputs are stored complemented, the same as inputs, so a set bit in OutPutValue
             // means the output is on.
-            OutPutValue[port] = ~temp;
+            OutPutValue[port] = ~portValue;
             // The number of valid bits on the last port is worked out here as in GetInput, so
             // OutbitValue never indexes past mTotalOutNo.
-            ushort temp2 = (ushort)((port + 1) * 32);
-            if (!(temp2 > mTotalOutNo)) {
-                temp2 = 32;
+            ushort bitCount = (ushort)((port + 1) * 32);
+            if (!(bitCount > mTotalOutNo)) {
+                bitCount = 32;
             } else {
-                temp2 = (ushort)(mTotalOutNo - temp2 + 32);
+                bitCount = (ushort)(mTotalOutNo - bitCount + 32);
             }
-            for (ushort i = 0; i < temp2; i++) {
+            for (ushort i = 0; i < bitCount; i++) {
                 OutbitValue[i + port * 32].value = PublicUser.BitOperation.GetBitValue(OutPutValue[port], i);
             }
             return OutPutValue[port];
